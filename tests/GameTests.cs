@@ -47,7 +47,7 @@ public class GameTests
 		Program.Play("OnLevelSelect:Level5", "2600", "OnGameComplete");
 		Assert.Equal(5, PlayerPrefs.GetInt("LevelCompleted"));
 		Assert.Equal(3, PlayerPrefs.GetInt("Level5"));
-		Program.Play("OnReplay", "0", "OnGameComplete", "OnMenu");
+		Program.Play("OnReplay", "0", "OnGameComplete", "OnMenu", "OnLevelSelect:Level2", "OnGameComplete", "OnMenu");
 		Assert.Equal(5, PlayerPrefs.GetInt("LevelCompleted"));
 		Assert.Equal(3, PlayerPrefs.GetInt("Level5"));
 		Assert.False(Locked("Level6"));
