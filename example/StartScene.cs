@@ -28,7 +28,7 @@ public static class StartScene
 		var minScore = new int[30];
 		var coinsPerLevel = new int[30];
 		for (int i = 0; i < 30; i++) {
-			screens[i / 10] = screens[i / 10] ?? Add("LevelScreen" + (i / 10 + 1), levelScrollView.transform);
+			screens[i / 10] ??= Add("LevelScreen" + (i / 10 + 1), levelScrollView.transform);
 			levels[i] = Add("Level" + (i + 1), screens[i / 10].transform);
 			levels[i].AddComponent<UIButton>();
 			Add("Stars", levels[i].transform);
