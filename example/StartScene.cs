@@ -29,8 +29,7 @@ public static class StartScene
 		var coinsPerLevel = new int[30];
 		for (int i = 0; i < 30; i++) {
 			screens[i / 10] ??= Add("LevelScreen" + (i / 10 + 1), levelScrollView.transform);
-			levels[i] = Add("Level" + (i + 1), screens[i / 10].transform);
-			levels[i].AddComponent<UIButton>();
+			levels[i] = Button("Level" + (i + 1), screens[i / 10]);
 			Add("Stars", levels[i].transform);
 			Add("Lock", levels[i].transform);
 			minScore[i] = 1000 + 100 * i;
