@@ -137,8 +137,10 @@ public class UIManager : MonoBehaviour
 			if (inGamePlayPanel.gameObject.activeSelf) {
 				OnPause ();
 				// The pause panel becomes active during this same Escape press, so resume is gated
-				// on flag. Flag is set only by the coroutine a moment later, which stops one key
-				// press from pausing and resuming at once.
+				// on flag. Flag is cleared here, as a resume by the on-screen button leaves it set,
+				// and set only by the coroutine a moment later, which stops one key press from
+				// pausing and resuming at once.
+				flag = false;
 				StartCoroutine ("FalseBooleanValue");
 			}
             if (levelPanel.alpha == 1)
@@ -521,9 +523,9 @@ public class UIManager : MonoBehaviour
             }
             // Star thresholds are minScore plus 0, 500 and 1000, and each must be strictly
             // exceeded. Example: with minScore 2000, a score of 2600 gives two stars and 3000
-            // still gives only two. The tween and sound are triggered again on every frame past a
-            // threshold.
-            if (counter > minScore[currentLevel - 1])
+            // still gives only two. The tween and sound are triggered once, on the frame a
+            // threshold is passed.
+            if (counter > minScore[currentLevel - 1] && stars < 1)
             {
                 LevelComplete.instance.stars[0].transform.GetChild(0).gameObject.SetActive(true);
                 LevelComplete.instance.stars[0].transform.GetChild(0).GetComponent<TweenScale>().Play();
@@ -531,14 +533,14 @@ public class UIManager : MonoBehaviour
                 stars = 1;
 
             }
-            if (counter > minScore[currentLevel - 1] + 500)
+            if (counter > minScore[currentLevel - 1] + 500 && stars < 2)
             {
                 LevelComplete.instance.stars[1].transform.GetChild(0).gameObject.SetActive(true);
                 LevelComplete.instance.stars[1].transform.GetChild(0).GetComponent<TweenScale>().Play();
                 SoundManger.instance.StarSound();
                 stars = 2;
             }
-            if (counter > minScore[currentLevel - 1] + 1000)
+            if (counter > minScore[currentLevel - 1] + 1000 && stars < 3)
             {
                 LevelComplete.instance.stars[2].transform.GetChild(0).gameObject.SetActive(true);
                 LevelComplete.instance.stars[2].transform.GetChild(0).GetComponent<TweenScale>().Play();

@@ -135,6 +135,8 @@ public class GameTests
 		Program.Play("Escape");
 		Assert.False(Shown(ui.pausePanel));
 		Assert.Equal(1, Time.timeScale);
+		Program.Play("Escape", "OnContinue", "Escape");
+		Assert.True(Shown(ui.pausePanel));
 	}
 
 	[Fact]
