@@ -97,9 +97,9 @@ public class UIManager : MonoBehaviour
     void Start()
     {
 		if (Application.internetReachability != NetworkReachability.NotReachable && Application.platform != RuntimePlatform.OSXEditor) {
-			launchcaunt++;
-			if (launchcaunt == 2) {
-				launchcaunt = 0;
+			launchCount++;
+			if (launchCount == 2) {
+				launchCount = 0;
 			}
 		}
         homePanelPosition = homePanel.GetComponent<TweenPosition>();
@@ -116,7 +116,7 @@ public class UIManager : MonoBehaviour
 
 		isLeftOrRight = true;
     }
-	private static int launchcaunt = 0;
+	private static int launchCount = 0;
 	private int count = 0;
 
 	public void OnupGrade()
