@@ -125,11 +125,11 @@ public class UIManager : MonoBehaviour
 		homePanelGO.SetActive (false);
 		bikeSelectionPanel.gameObject.SetActive (true);
 	}
-	bool flag = false;
+	bool canResumeWithEscape = false;
 	private IEnumerator FalseBooleanValue()
 	{
 		yield return new WaitForSeconds (0.000001f);
-		flag = true;
+		canResumeWithEscape = true;
 	}
     void Update()
     {
@@ -137,10 +137,10 @@ public class UIManager : MonoBehaviour
 			if (inGamePlayPanel.gameObject.activeSelf) {
 				OnPause ();
 				// The pause panel becomes active during this same Escape press, so resume is gated
-				// on flag. Flag is cleared here, as a resume by the on-screen button leaves it set,
-				// and set only by the coroutine a moment later, which stops one key press from
-				// pausing and resuming at once.
-				flag = false;
+				// on canResumeWithEscape. It is cleared here, as a resume by the on-screen button
+				// leaves it set, and set only by the coroutine a moment later, which stops one key
+				// press from pausing and resuming at once.
+				canResumeWithEscape = false;
 				StartCoroutine ("FalseBooleanValue");
 			}
             if (levelPanel.alpha == 1)
@@ -148,10 +148,10 @@ public class UIManager : MonoBehaviour
                 OnBack();
             }
 			// This check runs after the pause check above, so its order within this block matters
-			// for the flag logic.
-			if (pausePanel.gameObject.activeSelf && flag) {
+			// for canResumeWithEscape.
+			if (pausePanel.gameObject.activeSelf && canResumeWithEscape) {
 				OnContinue ();
-				flag = false;
+				canResumeWithEscape = false;
 			}
             if (setting.gameObject.activeSelf)
             {
