@@ -126,7 +126,7 @@ public class UIManager : MonoBehaviour
 		bikeSelectionPanel.gameObject.SetActive (true);
 	}
 	bool canResumeWithEscape = false;
-	private IEnumerator FalseBooleanValue()
+	private IEnumerator AllowEscapeResume()
 	{
 		yield return new WaitForSeconds (0.000001f);
 		canResumeWithEscape = true;
@@ -141,7 +141,7 @@ public class UIManager : MonoBehaviour
 				// leaves it set, and set only by the coroutine a moment later, which stops one key
 				// press from pausing and resuming at once.
 				canResumeWithEscape = false;
-				StartCoroutine ("FalseBooleanValue");
+				StartCoroutine ("AllowEscapeResume");
 			}
             if (levelPanel.alpha == 1)
             {
