@@ -326,10 +326,10 @@ public class UIManager : MonoBehaviour
 
     IEnumerator WaitToRegenerateBike()
     {
-        float tempValue = 0;
-        while(tempValue<0.7f)
+        float elapsedTime = 0;
+        while(elapsedTime<0.7f)
         {
-            tempValue += Time.deltaTime;
+            elapsedTime += Time.deltaTime;
             yield return 0;
         }
         isGameStart = true;
@@ -630,11 +630,11 @@ public class UIManager : MonoBehaviour
     /// </summary>
     IEnumerator moveBike(GameObject bike,Vector3 newPos)
     {
-        float tempValue = 0;
-        while(tempValue<1)
+        float elapsedTime = 0;
+        while(elapsedTime<1)
         {
-            tempValue += Time.deltaTime;
-            bike.transform.localPosition = Vector3.Lerp(bike.transform.localPosition, newPos, tempValue);
+            elapsedTime += Time.deltaTime;
+            bike.transform.localPosition = Vector3.Lerp(bike.transform.localPosition, newPos, elapsedTime);
             yield return 0;
         }
         // Every bike coroutine sets this, so the arrows unlock as soon as the first slide ends.
