@@ -446,8 +446,7 @@ public class UIManager : MonoBehaviour
 		}
         // The level loads only once the fade is fully opaque. The alpha loops rely on UIPanel
         // clamping alpha to 0..1, or they would never end.
-        AsyncOperation async = Application.LoadLevelAsync(currentLevelName);
-        yield return async;
+        yield return Application.LoadLevelAsync(currentLevelName);
 		while (fadepanel.alpha != 0) {
 			fadepanel.alpha -= Time.deltaTime;
 			yield return 0;
